@@ -1,6 +1,5 @@
 using UnityEngine;
 using DG.Tweening;
-using GUIAnimatorUtilities;
 using Game;
 
 public class GameController : Game.SingletonStatic<GameController>
@@ -75,6 +74,12 @@ public class GameController : Game.SingletonStatic<GameController>
         m_DeadEffect.transform.position = pos;
         m_DeadEffect.gameObject.SetActive(true);
         m_DeadEffect.DeActive(2f);
+        Invoke("ShowPopUpGameOver", 1f);
+    }
+
+    protected void ShowPopUpGameOver()
+    {
+        StackSM.Show(UICaller.Instance.GetUI<PopupGameOver>(), true);
     }
 
     public void PauseGame()
@@ -101,6 +106,9 @@ public class GameController : Game.SingletonStatic<GameController>
         IsLevelPassed = true;
         m_Players.Active = false;
         m_BgHandler.IsScrolling = false;
+        var levels = SkinManager.Instance.Levels;
+        levels.DataSelected().Star = Mathf.Max(1, 3 - levels.DataSelected().UseNumHelper);
+        levels.SaveItem();
         // Called by method name, so renaming ShowPopUpFinished breaks this without a compile
         // error. The popup appears 1 second after the pass.
         Invoke("ShowPopUpFinished", 1f);
@@ -185,6 +193,8 @@ public class GameController : Game.SingletonStatic<GameController>
         m_BgHandler.IsScrolling = true;
         LevelHandler levels = SkinManager.Instance.Levels;
         SkinLevel data = levels.DataSelected();
+        data.Attempt++;
+        levels.SaveItem();
         m_BgHandler.Theme = data.Theme;
         m_Ground.sprite = data.Theme.Ground;
         // A checkpoint with Id 0 counts as a fresh start.

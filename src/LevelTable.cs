@@ -134,6 +134,7 @@ public class LevelTable : MonoBehaviour {
             page.transform.localScale = Vector3.one;
 
             PageGroupLevel groupLevel = page.GetComponent<PageGroupLevel>();
+            groupLevel.Init(pageCol);
             int pageCountItem = pageRow * pageCol;
             for (int k1 = 0; k1 < pageCountItem; k1++)
             {

@@ -26,6 +26,9 @@ public class PopupLoading : Game.DotweenPopup {
 		m_TextLoading.gameObject.SetActive (enable);
 		m_L1.SetActive (enable);
 		m_L2.SetActive (enable);
+		StopAllCoroutines ();
+		if (enable)
+			StartCoroutine (DotAnimation ());
 	}
 
 	void CalculateDot ()
@@ -79,6 +82,11 @@ public class PopupLoading : Game.DotweenPopup {
         });
     }
 
+	public override void Hide () {
+		StopAllCoroutines ();
+		base.Hide ();
+	}
+
     /// <summary>
     /// Hide loading with OnComplete callback
     /// </summary>
@@ -87,6 +95,7 @@ public class PopupLoading : Game.DotweenPopup {
 		// base.Hide runs inside the callback, so the root stays visible until the background has
 		// faded out.
 		m_BgPopup.DOFade (0, timeHide).OnComplete(() => {
+			StopAllCoroutines ();
             base.Hide();
 			if (OnCompleted != null) {
 				OnCompleted();
@@ -95,8 +104,7 @@ public class PopupLoading : Game.DotweenPopup {
 	}
 
 	/// <summary>
-	/// Not started anywhere in this class; it loops forever until its coroutine is stopped or the
-	/// object is disabled.
+	/// Runs while the icon shows: started by EnableIcon(true), stopped when the loading hides.
 	/// </summary>
 	IEnumerator DotAnimation() {
 		while (true) {

@@ -1,7 +1,5 @@
 using System;
 using DG.Tweening;
-using DG.Tweening.Core;
-using DG.Tweening.Plugins.Options;
 using Game;
 using Observer;
 using UnityEngine;
@@ -17,6 +15,7 @@ public class SelectHud : MonoBehaviour
     public GameObject btnOK;
 
     public Image imgButtonOK;
+    [SerializeField] SelectCharacter m_PlayerPicker, m_FlyerPicker;
 
     private SkinData player;
     private SkinData flyer;
@@ -28,6 +27,10 @@ public class SelectHud : MonoBehaviour
 
     private void Awake()
     {
+        player = Singleton<SkinManager>.Instance.PlayerData;
+        flyer = Singleton<SkinManager>.Instance.FlyerData;
+        m_PlayerPicker.selectSkin = player;
+        m_FlyerPicker.selectSkin = flyer;
         // Registered in Awake, so it is listening before any Start posts the event.
         this.RegisterListener(EventID.SelectCharacter, updateUI);
     }

@@ -16,9 +16,9 @@ public class TSingleton<T> : MonoBehaviour where T : Object {
 			if (m_Instance == null) {
 				m_Instance = FindObjectOfType<T>();
 				if (m_TypeRef == SingletonType.Single) {
-					// Casting a component to GameObject gives null, and Unity reports an error on
-					// DontDestroyOnLoad(null); with no instance in the scene the same happens.
-					DontDestroyOnLoad (m_Instance as GameObject);
+					// With no instance in the scene this is DontDestroyOnLoad(null), which Unity
+					// reports as an error.
+					DontDestroyOnLoad (m_Instance);
 				}
 			}
 			return m_Instance;

@@ -76,12 +76,16 @@ namespace Game
             Invoke("Hide", m_Speed);
         }
 
+        /// <summary>
+        /// Like CountDown the other way: a count of 3 shows 0, 1, 2, 3 and then the start text.
+        /// </summary>
         public void CountUp(int number)
         {
-            // Only resets and shows; no tween calls OnStepCountUp here, so the number never
-            // advances.
             m_Count = 0;
             Show();
+            m_TextCount.text = m_Count.ToString();
+            m_TextCount.transform.DOScale(m_TargetScale, m_Speed)
+                .SetLoops(number, LoopType.Restart).OnStepComplete(OnStepCountUp).OnComplete(OnCompletedCallback);
         }
     }
 }

@@ -43,6 +43,8 @@ namespace Game
         }
         protected void OnHome()
         {
+            StackSM.Hide();
+            Singleton<UICommon>.Instance.SceneLoader.LoadScene(SceneName.MenuScene, true);
         }
         /// <summary>
         /// Replay clears the checkpoint first so the new run starts from the beginning.

@@ -10,6 +10,8 @@ namespace Game
         [SerializeField] protected Button m_ReplayButton;
         protected void OnHome()
         {
+            StackSM.Hide();
+            Singleton<UICommon>.Instance.SceneLoader.LoadScene(SceneName.MenuScene, true);
         }
         /// <summary>
         /// The checkpoint is cleared before replaying so the run restarts from the start rather

@@ -19,6 +19,8 @@ namespace Game
         }
         protected void OnHome()
         {
+            StackSM.Hide();
+            Singleton<UICommon>.Instance.SceneLoader.LoadScene(SceneName.MenuScene, true);
         }
         protected void OnReplay()
         {

@@ -16,8 +16,8 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true, Inherited = true)]
     public class RequireComponent : Attribute
     {
-        public Type m_Type0;
-        public RequireComponent(Type requiredComponent) { m_Type0 = requiredComponent; }
+        public Type[] m_Types;
+        public RequireComponent(params Type[] requiredComponents) { m_Types = requiredComponents; }
     }
 
     public sealed class GameObject : Object
@@ -77,8 +77,9 @@ namespace UnityEngine
         public Component AddComponent(Type type)
         {
             foreach (RequireComponent r in type.GetCustomAttributes(typeof(RequireComponent), true))
-                if (GetComponent(r.m_Type0) == null)
-                    AddComponent(r.m_Type0);
+                foreach (var t in r.m_Types)
+                    if (GetComponent(t) == null)
+                        AddComponent(t);
             var c = Attach(type);
             Host.Sync(this);
             return c;

@@ -124,10 +124,13 @@ namespace UnityEngine
             return list;
         }
 
-        /// <summary>The first active scene object of that name, or null.</summary>
+        /// <summary>The first active scene object of that name ("Name#k": the k-th), or null.</summary>
         public static GameObject Find(string name)
         {
-            return s_Objects.FirstOrDefault(g => g.name == name && !g.m_Destroyed && g.InScene && g.activeInHierarchy);
+            int hash = name.LastIndexOf('#');
+            int k = hash > 0 ? int.Parse(name.Substring(hash + 1)) : 1;
+            name = hash > 0 ? name.Substring(0, hash) : name;
+            return s_Objects.Where(g => g.name == name && !g.m_Destroyed && g.InScene && g.activeInHierarchy).Skip(k - 1).FirstOrDefault();
         }
 
         /// <summary>Pointer down on the named active object, as the EventSystem would send it.</summary>

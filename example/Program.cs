@@ -1,0 +1,33 @@
+// The engine's part: loads the scene named on the command line, runs frames for the seconds
+// given, delivers each Name@second as a click or tap on the active object of that name.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using UnityEngine;
+
+public static class Program
+{
+    public static void Main(string[] args)
+    {
+        string scene = args.Length > 0 ? args[0] : "MenuScene";
+        float seconds = args.Length > 1 ? float.Parse(args[1], CultureInfo.InvariantCulture) : 10f;
+        var clicks = new List<KeyValuePair<float, string>>();
+        for (int i = 2; i < args.Length; i++)
+        {
+            int at = args[i].LastIndexOf('@');
+            clicks.Add(new KeyValuePair<float, string>(float.Parse(args[i].Substring(at + 1), CultureInfo.InvariantCulture), args[i].Substring(0, at)));
+        }
+        clicks.Sort((a, b) => a.Key.CompareTo(b.Key));
+        Scenes.Register();
+        Host.LoadScene(scene);
+        int next = 0;
+        for (float t = 0; t < seconds - 1e-4f; t += Host.FrameTime)
+        {
+            for (; next < clicks.Count && clicks[next].Key <= t + 1e-4f; next++)
+            {
+                Debug.Log("Click " + clicks[next].Value + (Host.Click(clicks[next].Value) ? "" : " (no such active object)"));
+            }
+            Host.Step();
+        }
+    }
+}
