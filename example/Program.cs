@@ -21,6 +21,7 @@ public static class Program
         Scenes.Register();
         Host.LoadScene(scene);
         int next = 0;
+        string shown = null;
         for (float t = 0; t < seconds - 1e-4f; t += Host.FrameTime)
         {
             for (; next < clicks.Count && clicks[next].Key <= t + 1e-4f; next++)
@@ -28,6 +29,23 @@ public static class Program
                 Debug.Log("Click " + clicks[next].Value + (Host.Click(clicks[next].Value) ? "" : " (no such active object)"));
             }
             Host.Step();
+            var now = Shown();
+            if (now != shown)
+                Debug.Log(string.Format(CultureInfo.InvariantCulture, "[{0:F2}s] {1} shows: {2}", t + Host.FrameTime, Host.ActiveScene, now));
+            shown = now;
         }
+        foreach (var text in UnityEngine.Object.FindObjectsOfType<UnityEngine.UI.Text>())
+            if (text.text != string.Empty)
+                Debug.Log(text.name + ": " + text.text);
+    }
+
+    /// <summary>The popups on screen, as a player would see them.</summary>
+    static string Shown()
+    {
+        var names = new List<string>();
+        foreach (var popup in UnityEngine.Object.FindObjectsOfType<Game.Popup>())
+            if (!popup.IsHided)
+                names.Add(popup.name);
+        return names.Count == 0 ? "(no popup)" : string.Join(", ", names);
     }
 }

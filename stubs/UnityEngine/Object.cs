@@ -172,6 +172,15 @@ namespace UnityEngine
             go.transform.root.gameObject.m_DontDestroy = true;
         }
 
+        public static T[] FindObjectsOfType<T>() where T : Object
+        {
+            var list = new List<T>();
+            foreach (var c in Host.Components())
+                if (c is T && c.gameObject.activeInHierarchy && c.gameObject.InScene)
+                    list.Add((T)(Object)c);
+            return list.ToArray();
+        }
+
         public static T FindObjectOfType<T>() where T : Object
         {
             foreach (var c in Host.Components())
