@@ -75,7 +75,10 @@ public static partial class Scenes
         var item = Prefab("ItemLevel").AddComponent<ItemLevel>();
         var stars = new Image[3];
         for (int i = 0; i < stars.Length; i++)
+        {
             stars[i] = Add<Image>("Star" + (i + 1), item.transform);
+            stars[i].sprite = Art("StarOff");
+        }
         Set(item, "m_Stars", stars);
         Set(item, "m_StarOn", Art("StarOn"));
         Set(item, "m_StarOff", Art("StarOff"));
