@@ -25,13 +25,12 @@ public class Visualizer : MonoBehaviour
     
     void Start ()
     {
-        // Bar count follows the spectrum's level count, so m_Bar needs at least that many
+        // Bar count follows the spectrum's level count, so m_Bar needs at least that many child
         // transforms.
         m_BarCount = m_Spectrum.Levels.Length;
         Debug.Log("m_BarCount: " + m_BarCount);
         m_Bars = m_Bar.GetComponentsInChildren<Transform>();
-        // GetComponentsInChildren includes the root itself at index 0, so the foreground loop
-        // starts at 1.
+        // GetComponentsInChildren includes the root itself at index 0, so the bars start at 1.
         m_BarsForeGround = m_BarForeGround.GetComponentsInChildren<Transform>();
     }
     
@@ -54,13 +53,13 @@ public class Visualizer : MonoBehaviour
                     level = m_Spectrum.MeanLevels[i];
                     break;
             }
-            Vector3 localScale = this.m_Bars[i].localScale;
+            Vector3 localScale = this.m_Bars[i + 1].localScale;
             // Level 0.05 gives scale 1.0; anything below 0.025 is clamped up to 0.5.
             localScale.y = level * (20);
             localScale.x = level * (20);
             localScale.x = Mathf.Clamp(localScale.x, 0.5f, 2147483647f);
             localScale.y = Mathf.Clamp(localScale.y, 0.5f, 2147483647f);
-            m_Bars[i].localScale = localScale;
+            m_Bars[i + 1].localScale = localScale;
         }
 
         //Draw FourceGround

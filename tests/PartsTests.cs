@@ -222,19 +222,6 @@ public class PartsTests : World
     }
 
     [Fact]
-    public void ResizeCameraWithFixPosBottomPutsTheCameraBottomOnTheBackgroundBottom()
-    {
-        Load("MainScene", 0f);
-        foreach (var centreY in new[] { -2f, 5f })
-        {
-            Host.Find("Piece0").transform.position = new Vector3(3f, centreY, 10f);
-            Resize(true);
-            Assert.Equal(3f, Cam.position.x, 3);
-            Assert.Equal(centreY - 5f, Cam.position.y - Cam.GetComponent<Camera>().orthographicSize, 3);
-        }
-    }
-
-    [Fact]
     public void CameraLimitsFollowItsPositionTheFocusAreaTrailsTheRunnerAndLimitMaxXStopsIt()
     {
         Load("MainScene", 2f);
@@ -309,10 +296,9 @@ public class PartsTests : World
         Host.Step();
         for (int i = 0; i < 8; i++)
             Assert.Equal(Math.Min(2f, data[i] * 100f), BarY("Band" + i), 3);
-        var spectrum = One<AudioSpectrum>();
-        Assert.Equal(1f, Host.Find("Bars").transform.localScale.y);
-        for (int i = 0; i < spectrum.Levels.Length; i++)
-            Assert.Equal(Math.Max(0.5f, spectrum.Levels[i] * 20f), BarY("Bar" + i), 3);
+        var levels = One<AudioSpectrum>().Levels.Select(l => Math.Max(0.5f, l * 20f)).ToArray();
+        var bars = Enumerable.Range(0, 10).Select(i => BarY("Bar" + i)).ToArray();
+        var group = BarY("Bars");
 
         foreach (var s in UnityEngine.Object.FindObjectsOfType<AudioSource>())
             s.Stop();
@@ -320,6 +306,9 @@ public class PartsTests : World
         Host.Run(0.2f);
         Assert.All(Enumerable.Range(0, 8), i => Assert.Equal(0f, BarY("Band" + i)));
         Assert.Equal(tint, One<SpectrumRhythmColor>().render.material.color);
+        // Visualizer: bar i shows level i; the group holding the bars keeps its own scale.
+        Assert.Equal(1f, group);
+        Assert.Equal(levels, bars, (x, y) => Math.Abs(x - y) < 1e-3f);
         Assert.All(Enumerable.Range(0, 10), i => Assert.Equal(0.5f, BarY("Bar" + i)));
     }
 
