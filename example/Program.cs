@@ -34,6 +34,8 @@ public static class Program
                 Debug.Log(string.Format(CultureInfo.InvariantCulture, "[{0:F2}s] {1} shows: {2}", t + Host.FrameTime, Host.ActiveScene, now));
             shown = now;
         }
+        // Unity writes PlayerPrefs to disk when the program quits.
+        PlayerPrefs.Save();
         foreach (var text in UnityEngine.Object.FindObjectsOfType<UnityEngine.UI.Text>())
             if (text.text != string.Empty)
                 Debug.Log(text.name + ": " + text.text);

@@ -46,8 +46,8 @@ public class PlayingTests : World
     static void RunTo(float x) { Until(() => At.x >= x); }
     static void Tap() { Assert.True(Host.Click("InputArea")); }
     static void TapAt(float x) { RunTo(x); Tap(); }
-    static void DieOnTrap() { Until(Shown<PopupGameOver>); }
-    static void Pass() { Until(Shown<PopupGameResult>); }
+    static void DieOnTrap() { Until(() => !Runner.gameObject.activeSelf); Until(Shown<PopupGameOver>); }
+    static void Pass() { Until(() => Gc.IsLevelPassed); Until(Shown<PopupGameResult>); }
 
     static void AssertFreshRun(string level)
     {
@@ -88,7 +88,6 @@ public class PlayingTests : World
         Host.Run(2f);
         foreach (var star in new[] { "Star1", "Star2", "Star3" })
             Assert.Equal(1f, Find<Image>(star).color.a, 2);
-        Assert.True(Levels.IsUnlock(1));
         var saved = Saved;
         Assert.True(saved.Unlocked[1]);
         Assert.Equal(100, saved.Levels[0].Percent);
@@ -330,8 +329,8 @@ public class PlayingTests : World
         Play(2);                                         // three helpers on level 3: one star
         for (int i = 0; i < 3; i++)
         {
-            RunTo(25f);
-            Gc.Pools.Spawn("Trap", new Vector3(At.x + 3f, 1f, 0));
+            RunTo(23f);
+            Gc.Pools.Spawn("Trap", new Vector3(At.x + 3f, 1f, 0));   // past the save point at 22
             DieOnTrap();
             Click("SaveMe");
             Click("TapToStart");
@@ -362,9 +361,18 @@ public class PlayingTests : World
     }
 
     [Fact]
-    public void NextIsDisabledOnTheLastLevel()
+    public void NextUnlocksTheFollowingLevelAndIsDisabledOnTheLast()
     {
-        Play(2);
+        Play(1);
+        Assert.False(Saved.Unlocked[2]);
+        TapAt(7.6f);
+        TapAt(27.6f);
+        TapAt(43.6f);
+        Pass();
+        Assert.True(Saved.Unlocked[2]);
+        Assert.True(Find<Button>("Next").interactable);
+        Click("Next");
+        Until(() => Text("Level") == "Level 3", 3f);
         Pass();
         Assert.False(Find<Button>("Next").interactable);
         Click("Next", 1f);
@@ -401,4 +409,5 @@ public class PlayingTests : World
         saveMe(ShowResult.Skipped, "You skipped ads");
         saveMe(ShowResult.Failed, "Your internet connection is lost");
     }
+
 }
