@@ -409,5 +409,4 @@ public class PlayingTests : World
         saveMe(ShowResult.Skipped, "You skipped ads");
         saveMe(ShowResult.Failed, "Your internet connection is lost");
     }
-
 }
