@@ -82,6 +82,10 @@ public class ChoosingTests : World
         Assert.False(Shown("Unlock"));
         Assert.True(Player.IsUnlock(1));
         Assert.Equal(1, Player.Index);
+        Click("FlyerTab", 0.2f);
+        Click("Next");                                            // flyer skin 2 locked
+        Click("PlayerTab", 0.2f);
+        Assert.False(Shown("Unlock"));                            // same index, player skin 2 unlocked
 
         Restart("Shop");
         Assert.Equal("Selected item info: index 1", Text("SelectedInfo"));

@@ -20,10 +20,13 @@ namespace FancyScrollView
         protected Transform m_Content;
         protected List<GameObject> m_Cells = new List<GameObject>();
         protected ScrollViewContext m_Context;
+        // The index shown; -1 after a rebuild, so the next selection is reported even if unchanged.
+        protected int m_SelectedIndex = -1;
 
         public void UpdateData(List<Skin> skins, ScrollViewContext context)
         {
             m_Context = context;
+            m_SelectedIndex = -1;
             foreach (var cell in m_Cells)
                 Destroy(cell);
             m_Cells.Clear();
@@ -40,7 +43,11 @@ namespace FancyScrollView
 
         public void UpdateSelection(int index)
         {
+            if (index == m_SelectedIndex)
+                return;
+            m_SelectedIndex = index;
             m_Context.SelectedIndex = index;
+            m_Context.OnSelectedIndexChanged?.Invoke(index);
         }
 
         public void OnBeginDrag(PointerEventData eventData)
