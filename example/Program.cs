@@ -1,5 +1,6 @@
 // The engine's part: loads the scene named on the command line, runs frames for the seconds
-// given, delivers each Name@second as a click or tap on the active object of that name.
+// given, delivers each Name@second as a click or tap on the active object of that name, then
+// prints the texts and sprites shown.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -39,6 +40,9 @@ public static class Program
         foreach (var text in UnityEngine.Object.FindObjectsOfType<UnityEngine.UI.Text>())
             if (text.text != string.Empty)
                 Debug.Log(text.name + ": " + text.text);
+        foreach (var image in UnityEngine.Object.FindObjectsOfType<UnityEngine.UI.Image>())
+            if (image.sprite != null && image.gameObject.activeInHierarchy)
+                Debug.Log(image.name + " sprite: " + image.sprite.name);
     }
 
     /// <summary>The popups on screen, as a player would see them.</summary>

@@ -36,6 +36,7 @@ public class SelectCharacter : MonoBehaviour
     private void UpdatePlayer(int index)
     {
         Skin skin = (Skin) selectSkin.GetCurrentSelect();
+        avatar.GetComponent<Image>().sprite = skin.Icon;
         // The counter is one-based: Index 2 of 5 skins shows "3 / 5".
         string info = (selectSkin.Index + 1) + " / ";
         info += selectSkin.GetData().Length;

@@ -103,6 +103,7 @@ public class ChoosingTests : World
 
         Click("PlayerRight", 0.3f);
         Assert.Equal("2 / 3", Text("PlayerIndex"));
+        Assert.Equal("Player2", Find<Image>("PlayerAvatar").sprite.name);
         Assert.True(Shown("PlayerVideoAd"));
         Assert.False(Shown("PlayerUnlocked"));
         Assert.False(Shown("OK"));
