@@ -54,6 +54,8 @@ public class BaseAnimation : MonoBehaviour, IPointerClickHandler, IPointerDownHa
             Sequence seq = DOTween.Sequence();
             seq.Join(transform.DOScaleX(mSignScaleX * 0.8f, 0.1f).From());
             seq.Join(transform.DOScaleY(mSignScaleY * 0.8f, 0.1f).From());
+            // Unscaled time, so the bounce also ends while the game is paused.
+            seq.SetUpdate(true);
             seq.OnComplete(() =>
             {
                 m_FinishedAnim = true;

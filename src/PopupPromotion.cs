@@ -119,9 +119,9 @@ public class PopupPromotion : Game.DotweenPopup
         // failure here.
         if (www.error == null)
         {
-            Texture tex = www.texture;
+            Texture2D tex = www.texture;
             // Uses the full texture with a bottom-left pivot.
-            Sprite sp = Sprite.Create(www.texture, new Rect(0, 0, tex.width, tex.height), Vector2.zero);
+            Sprite sp = Sprite.Create(tex, new Rect(0, 0, tex.width, tex.height), Vector2.zero);
             onCompleted(sp);
         }
         else

@@ -24,6 +24,8 @@ namespace Game
 
 		public override void Show () {
 			if (m_CanvasGroup != null) {
+				// A hide fade still running is killed, so its completion does not close the popup.
+				m_CanvasGroup.DOKill ();
 				// SetUpdate(true) runs the fade on unscaled time, so it still plays while the game
 				// is paused with timeScale 0.
 				m_CanvasGroup.DOFade(1, timeShow).SetUpdate(true).OnComplete(() => {
@@ -51,6 +53,8 @@ namespace Game
 					m_Root.gameObject.SetActive (false);
 				});
 			
+			} else {
+				base.Hide ();
 			}
 		}
 	}

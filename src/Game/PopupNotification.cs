@@ -28,7 +28,7 @@ namespace Game
             m_Bar.DOKill(false);
             // A zero duration snaps the bar back to the start before it drifts up again.
             m_Bar.DOAnchorPosY(0, 0);
-            Sequence mySequence = DOTween.Sequence();
+            Sequence mySequence = DOTween.Sequence().SetTarget(m_CanvasGroup);
 
             // Half the time fading in and half fading out, for example 1.5 s each for the default
             // 3 s.

@@ -24,6 +24,14 @@ namespace DG.Tweening
             return t;
         }
 
+        /// <summary>The object that DOKill on it finds this tween by.</summary>
+        public static T SetTarget<T>(this T t, object target) where T : Tween
+        {
+            if (t != null)
+                t.m_Target = target;
+            return t;
+        }
+
         public static T OnComplete<T>(this T t, TweenCallback action) where T : Tween
         {
             if (t != null)
