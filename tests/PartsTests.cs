@@ -40,6 +40,13 @@ public class PartsTests : World
             Host.Run(0.6f);
             Assert.True(popup.IsHided && !RootOf(popup).activeSelf && popup.GetComponent<CanvasGroup>().alpha == 0f, popup.name);
         }
+        var bare = new GameObject("Bare");
+        bare.AddComponent<Image>();
+        new GameObject("BareRoot").transform.parent = bare.transform;
+        var plain = bare.AddComponent<DotweenPopup>();          // no canvas group: shows and hides at once
+        plain.Show();
+        plain.Hide();
+        Assert.True(plain.IsHided && !RootOf(plain).activeSelf);
 
         var loading = One<PopupLoading>();
         bool shown = false, hidden = false;
@@ -150,6 +157,17 @@ public class PartsTests : World
         pools.Despawn(trap.transform);
         Host.Step();
         Assert.False(trap.gameObject.activeSelf);
+        var solid = trap.gameObject.AddComponent<Collider>();
+        trap.SetInfo(trap.gameObject);
+        Assert.Same(solid, trap.GetCollider<Collider>());
+
+        Load("MenuScene");                                       // a pool of none grows from its prefab
+        var holder = new GameObject("FxPools");
+        holder.SetActive(false);
+        var empty = holder.AddComponent<Pools>();
+        empty.Merge(new List<TypePool> { new TypePool { keyName = "Fx", lstPrefab = { new StructPrefab { total = 0, prefab = spark } } } });
+        holder.SetActive(true);
+        Assert.True(empty.Spawn("Spark").gameObject.activeSelf);
     }
 
     [Fact]
@@ -187,6 +205,22 @@ public class PartsTests : World
         Assert.DoesNotContain(inUse.Concat(new[] { grown }), o => o.gameObject.activeSelf);
         Assert.Same(first, pools.Spawn("Trap"));
         Assert.Equal(n + 1, holder.childCount);
+    }
+
+    [Fact]
+    public void ASingletonFoundBeforeItWakesIsKeptAcrossScenes()
+    {
+        UnityEngine.Object.Destroy(new GameObject("Map").AddComponent<ListItemMap>().gameObject);   // woke with Single
+        Host.Step();
+        ListItemMap map = null;
+        Host.RegisterScene("MapScene", () =>
+        {
+            map = new GameObject("Map").AddComponent<ListItemMap>();
+            Assert.Same(map, ListItemMap.Instance);                  // read before its Awake
+        });
+        Load("MapScene");
+        Load("MenuScene");
+        Assert.True(map != null);
     }
 
     // ---- job 18: camera and background ----

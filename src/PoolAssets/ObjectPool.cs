@@ -137,7 +137,7 @@ namespace PoolAssets
         {
             return Collider2D as T;
         }
-        public T GetCollider<T>() where T : Collider2D
+        public T GetCollider<T>() where T : Collider
         {
             object collider = Collider;
             return collider as T;

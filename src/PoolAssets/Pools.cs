@@ -298,12 +298,13 @@ namespace PoolAssets
 			// than the original prefab, so a changed first entry is copied as it stands.
 			if(lisPool.NumFree() <= 0)
 			{
-				// An empty list here (total 0 in the asset) throws, since there is no first entry
-				// to clone.
-				ObjectPool first = lisPool [0];
-				ObjectPool itemObject = createObjectPool (first.gameObject, first.parentInPool);
-				itemObject.parentPrefabName = first.parentPrefabName;
-				itemObject.poolName = first.poolName;
+				// With no first entry (total 0 in the asset) the prefab itself is cloned, under this
+				// object.
+				ObjectPool first = lisPool.Count > 0 ? lisPool [0] : null;
+				ObjectPool itemObject = first != null ? createObjectPool (first.gameObject, first.parentInPool)
+					: createObjectPool (Search (prefabName), this.transform);
+				itemObject.parentPrefabName = prefabName;
+				itemObject.poolName = first != null ? first.poolName : string.Empty;
 				// New index equals the count before Add, for example 20 when the pool had 20
 				// objects.
 				itemObject.index = lisPool.Count;
