@@ -26,6 +26,8 @@ namespace Game
         private ScrollViewContext m_Context;
         private SkinData m_Data;
         private int m_CurrentSelectItem;
+        private SkinData m_UnlockData;
+        private int m_UnlockIndex;
         void Start()
         {
             TSingleton<SoundManager>.Instance.PlayMusic(SoundType.BGMain, true);
@@ -138,15 +140,17 @@ namespace Game
         {
             var mess = "New character was unloced";
             Singleton<UICommon>.Instance.Notify.ShowText(mess, 3f);
+            m_UnlockData = m_Data;
+            m_UnlockIndex = m_Context.SelectedIndex;
             Invoke("OnUnloced", 1f);
         }
         private void OnUnloced()
         {
             m_UnlockButton.gameObject.SetActive(false);
-            // The skin unlocked is the one centred when the delayed call runs, not when the ad
-            // finished.
-            m_Data.Unlock(m_Context.SelectedIndex);
-            OnSelect();
+            // The skin unlocked is the one centred when the ad finished; the cell centred now is
+            // then refreshed, and selected only if it is unlocked.
+            m_UnlockData.Unlock(m_UnlockIndex);
+            OnSelectedIndexChanged(m_Context.SelectedIndex);
             m_EffectSuccessed.gameObject.SetActive(true);
             m_EffectSuccessed.Play();
             m_EffectSuccessed.DeActive(2f);
