@@ -128,7 +128,7 @@ public class LevelTable : MonoBehaviour {
         var levelHandler = Game.Singleton<SkinManager>.Instance.Levels;
         for (int i = 0; i < pageNum; i++)
         {
-            GameObject page = Instantiate(prefabPageGroup) as GameObject;
+            GameObject page = Instantiate(prefabPageGroup);
             page.transform.SetParent(content);
             // SetParent keeps world scale, so local scale is reset to match the prefab.
             page.transform.localScale = Vector3.one;
@@ -161,7 +161,7 @@ public class LevelTable : MonoBehaviour {
             }
 
             // One pagination dot per page.
-            GameObject objPagination = Instantiate(prefabItemPagination) as GameObject;
+            GameObject objPagination = Instantiate(prefabItemPagination);
             objPagination.transform.SetParent(pagination);
             objPagination.transform.localScale = Vector3.one;
         }

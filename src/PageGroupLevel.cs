@@ -20,7 +20,7 @@ public class PageGroupLevel : MonoBehaviour {
     /// </summary>
     public void CreateLevel(Game.SkinLevel levelInfo, GameObject selecteffect,
         bool isCommingSoon = false) {
-        GameObject item = Instantiate(prefabItemLevel) as GameObject;
+        GameObject item = Instantiate(prefabItemLevel);
         item.transform.SetParent(levels);
         // SetParent keeps world scale, so this restores the prefab's scale.
         item.transform.localScale = Vector3.one;

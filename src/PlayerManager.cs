@@ -36,7 +36,7 @@ public class PlayerManager : MonoBehaviour
         }
         // Takes the first entry assignable to T, so subclasses match. If none matches, Main is
         // null and the next line throws.
-        Main = GetPlayer<T>() as Character;
+        Main = GetPlayer<T>();
 
         MainTransform = Main.transform;
 

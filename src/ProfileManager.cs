@@ -11,15 +11,14 @@ public class ProfileManager
     {
         get
         {
-            int value = PlayerPrefs.GetInt(KEY_SAVE_ME, SaveMeDefault);
-            return value;
+            return PlayerPrefs.GetInt(KEY_SAVE_ME, SaveMeDefault);
         }
         set
         {
             // Negative values are ignored, so the stored count never goes below zero.
             if (value >= 0)
             {
-                PlayerPrefs.SetInt(KEY_SAVE_ME, (int)value);
+                PlayerPrefs.SetInt(KEY_SAVE_ME, value);
             }
         }
     }

@@ -35,7 +35,7 @@ public class SelectCharacter : MonoBehaviour
 
     private void UpdatePlayer(int index)
     {
-        Skin skin = (Skin) selectSkin.GetCurrentSelect();
+        Skin skin = selectSkin.GetCurrentSelect();
         avatar.GetComponent<Image>().sprite = skin.Icon;
         // The counter is one-based: Index 2 of 5 skins shows "3 / 5".
         string info = (selectSkin.Index + 1) + " / ";

@@ -10,7 +10,7 @@ public class SoundButton : BaseAnimation
         // With no saved choice, sound starts on; the stored 0 or 1 is used directly as the
         // listener volume.
         int volume = UnityEngine.PlayerPrefs.GetInt(KEY_SOUND, 1);
-        UnityEngine.AudioListener.volume = (float)volume;
+        UnityEngine.AudioListener.volume = volume;
         if(m_ToggleSound != null)
         {
             m_ToggleSound.isOn = volume > 0;
@@ -24,7 +24,7 @@ public class SoundButton : BaseAnimation
             // Saved as 0 or 1, so the next Start restores the same state.
             int volume = m_ToggleSound.isOn ? 1 : 0;
             UnityEngine.PlayerPrefs.SetInt(KEY_SOUND, volume);
-            UnityEngine.AudioListener.volume = (float)volume;
+            UnityEngine.AudioListener.volume = volume;
         }
     }
 }

@@ -47,7 +47,7 @@ public class SwitchFlyer : SwitchModeBase
         PlayerManager playerManager = gameController.Players;
         Game.SkinLevel skinSelect = Game.Singleton<SkinManager>.Instance.Levels.DataSelected();
 
-        Vector2 posSwitch = (Vector3)playerManager.Main.transform.position;
+        Vector2 posSwitch = playerManager.Main.transform.position;
         playerManager.Switch<Flyer>();
         playerManager.PlayerLoader(posSwitch, skinSelect.Config);
 
@@ -138,7 +138,7 @@ public class SwitchTapper : SwitchModeBase
         PlayerManager playerManager = gameController.Players;
         Game.SkinLevel skinSelect = Game.Singleton<SkinManager>.Instance.Levels.DataSelected();
 
-        Vector2 posSwitch = (Vector3)playerManager.Main.transform.position;
+        Vector2 posSwitch = playerManager.Main.transform.position;
         playerManager.Switch<Tapper>();
         playerManager.PlayerLoader(posSwitch, skinSelect.Config);
 

@@ -32,7 +32,7 @@ namespace FancyScrollView
             m_Cells.Clear();
             foreach (var skin in skins)
             {
-                var cell = Instantiate(m_CellPrefab) as GameObject;
+                var cell = Instantiate(m_CellPrefab);
                 cell.transform.SetParent(m_Content);
                 // SetParent keeps world scale, so this restores the prefab's scale.
                 cell.transform.localScale = Vector3.one;

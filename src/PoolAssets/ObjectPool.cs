@@ -139,8 +139,7 @@ namespace PoolAssets
         }
         public T GetCollider<T>() where T : Collider
         {
-            object collider = Collider;
-            return collider as T;
+            return Collider as T;
         }
         /// <summary>
         /// Returns the first cached script assignable to T, in GetComponents order. Scripts are

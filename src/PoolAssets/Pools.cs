@@ -258,7 +258,7 @@ namespace PoolAssets
 		{
 			// Instantiate before parenting, so the clone starts at the prefab's own transform and
 			// then moves under the holder.
-			GameObject insObject = (GameObject)GameObject.Instantiate (fromPrefab);
+			GameObject insObject = GameObject.Instantiate (fromPrefab);
 			ObjectPool objPool = insObject.GetComponent<ObjectPool> ();
 			if (objPool == null) {
 				objPool = insObject.AddComponent<ObjectPool> ();
