@@ -162,12 +162,9 @@ public class CameraFollow : Follow
         m_CacheTransf = transform;
         // orthographicSize is half the visible height. Size 5 at aspect 16/9 gives height 10 and
         // width about 17.78.
-        var height = 2 * m_Camera.orthographicSize;
-        var width = height * m_Camera.aspect;
-        m_WidthCamera = width;
-        m_HeightCamera = height;
-        var y = m_CacheTransf.position.y;
-        m_LimitBottomY = y;
+        m_HeightCamera = 2 * m_Camera.orthographicSize;
+        m_WidthCamera = m_HeightCamera * m_Camera.aspect;
+        m_LimitBottomY = m_CacheTransf.position.y;
 
         // Captured once here so Init can restore it.
         m_InitPosValue = m_CacheTransf.position;
@@ -191,10 +188,7 @@ public class CameraFollow : Follow
 
     float ClampPosBottom(float y)
     {
-        var min = m_LimitBottomY;
-        float max = int.MaxValue;
-        var _y = Mathf.Clamp(y, min, max);
-        return _y;
+        return Mathf.Clamp(y, m_LimitBottomY, int.MaxValue);
     }
 
     public void OnUpdateFollow()

@@ -56,10 +56,9 @@ public class PopupPromotion : Game.DotweenPopup
     protected void OnClickedYes()
     {
         Hide();
-        string url = string.Empty;
         // Always opens the Android store link, whatever the platform; m_CurrentGame is null if no
         // game was chosen yet.
-        url = AndroidLinkStore + m_CurrentGame.android_id;
+        string url = AndroidLinkStore + m_CurrentGame.android_id;
         Application.OpenURL(url);
     }
 

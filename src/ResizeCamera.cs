@@ -15,13 +15,10 @@ public class ResizeCamera : MonoBehaviour
 
     void Resize()
     {
-        var size  = myCamera.orthographicSize;
         var bounds = bgResize.bounds.size;
-        var width = bounds.x;
-        var newWidth = width;
         // Fits the camera width to the background width. Width 20 at aspect 2 gives height 10 and
         // orthographicSize 5.
-        var newSize = newWidth / myCamera.aspect;
+        var newSize = bounds.x / myCamera.aspect;
         myCamera.orthographicSize = newSize / 2;
 
 		if (fixPosBottom) {

@@ -89,12 +89,10 @@ namespace Game{
             if (m_ThemeData != null)
             {
                 // m_TextAssetData must be assigned whenever m_ThemeData is.
-                var _string = m_TextAssetData.text;
-                var _data = JsonHelper.ToList<TileInfo>(_string);
+                var data = JsonHelper.ToList<TileInfo>(m_TextAssetData.text);
                 // Sorted by x, so Index gives left-to-right order, not file order. OrderBy is
                 // stable, so tiles with equal x keep their file order.
-                m_Data = _data.OrderBy(x => x.Pos.x).ToArray();
-                var tiles = m_ThemeData.Tiles;
+                m_Data = data.OrderBy(x => x.Pos.x).ToArray();
                 for (int i = 0; i < m_Data.Length; i++)
                 {
                     m_Data[i].Index = i;
