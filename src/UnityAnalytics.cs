@@ -103,7 +103,7 @@ public static class UnityAnalytics {
         string EventName = "PassedLevel";
         Dictionary<string, System.Object> paramEvent = new Dictionary<string, object>();
         // The id is sent exactly as passed, e.g. 5 becomes "level_5".
-        paramEvent.Add("levels", "level_"+ (levelid));
+        paramEvent.Add("levels", "level_" + levelid);
         Analytics.CustomEvent(EventName, paramEvent);
     }
 
@@ -112,7 +112,7 @@ public static class UnityAnalytics {
         Dictionary<string, System.Object> paramEvent = new Dictionary<string, object>();
         // This uses a different key and prefix from PassedLevel, e.g. 5 becomes "DeadLevel_5"
         // under "PlayerDead".
-        paramEvent.Add("PlayerDead", "DeadLevel_" + (levelid));
+        paramEvent.Add("PlayerDead", "DeadLevel_" + levelid);
         Analytics.CustomEvent(EventName, paramEvent);
     }
 }

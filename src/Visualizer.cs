@@ -39,36 +39,36 @@ public class Visualizer : MonoBehaviour
         for (int i = 0; i < m_BarCount; i++)
         {
             float level = 0;
-            switch (this.m_BarType)
+            switch (m_BarType)
             {
-                case Visualizer.BarType.Realtime:
+                case BarType.Realtime:
                     level = m_Spectrum.Levels[i];
                     break;
 
-                case Visualizer.BarType.PeakLevel:
+                case BarType.PeakLevel:
                     level = m_Spectrum.PeakLevels[i];
                     break;
 
-                case Visualizer.BarType.MeanLevel:
+                case BarType.MeanLevel:
                     level = m_Spectrum.MeanLevels[i];
                     break;
             }
-            Vector3 localScale = this.m_Bars[i + 1].localScale;
+            Vector3 localScale = m_Bars[i + 1].localScale;
             // Level 0.05 gives scale 1.0; anything below 0.025 is clamped up to 0.5.
-            localScale.y = level * (20);
-            localScale.x = level * (20);
-            localScale.x = Mathf.Clamp(localScale.x, 0.5f, 2147483647f);
-            localScale.y = Mathf.Clamp(localScale.y, 0.5f, 2147483647f);
+            localScale.y = level * 20;
+            localScale.x = level * 20;
+            localScale.x = Mathf.Clamp(localScale.x, 0.5f, int.MaxValue);
+            localScale.y = Mathf.Clamp(localScale.y, 0.5f, int.MaxValue);
             m_Bars[i + 1].localScale = localScale;
         }
 
-        //Draw FourceGround
+        // Draw the foreground
         for (int i = 1; i < m_BarsForeGround.Length; i++)
         {
             float[] spectrum = m_Spectrum.RawSpectrum;
             Vector3 localScale = m_BarsForeGround[i].localScale;
             // Raw bin i drives child i; 0.1 or more reaches the 2.0 cap.
-            localScale.y = spectrum[i] * (20);
+            localScale.y = spectrum[i] * 20;
             localScale.y = Mathf.Clamp(localScale.y, 0.5f, 2f);
             m_BarsForeGround[i].localScale = localScale;
         }
