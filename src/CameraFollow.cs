@@ -104,13 +104,13 @@ public class CameraFollow : Follow
     /// Puts the transform back to its Awake pose before the first follow, so a replay never starts
     /// from the last run's camera position.
     /// </summary>
-    public void Init(Transform target, float mountX)
+    public void Init(Transform target, float amountX)
     {
         Target = target;
         transform.position = m_InitPosValue;
         transform.eulerAngles = m_InitRotateValue;
         transform.localScale = m_InitScaleValue;
-        AmountX = mountX;
+        AmountX = amountX;
         OnUpdateFollow();
     }
 

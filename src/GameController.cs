@@ -133,8 +133,8 @@ public class GameController : Game.SingletonStatic<GameController>
 
         // The level passes within 0.5 of the last tile's x. IsLevelPassed makes this fire once per
         // run.
-        var check = playerPosX < EndMapPosX - 0.5f;
-        if (!IsLevelPassed && !check)
+        var beforeEnd = playerPosX < EndMapPosX - 0.5f;
+        if (!IsLevelPassed && !beforeEnd)
         {
             LevelPassed();
         }

@@ -67,8 +67,8 @@ public class ItemLevel : MonoBehaviour
         levelHandler.CurrentLevel = mIdLevel;
 
         // CurrentLevel is set first, so the popup opens with this level already chosen.
-        var mPopupConfirmPlay = Game.SingletonStatic<Game.UICaller>.Instance.GetUI<PopupConfirmPlay>();
-        Game.StackSM.Show<PopupConfirmPlay>(mPopupConfirmPlay, true);        
+        var popupConfirmPlay = Game.SingletonStatic<Game.UICaller>.Instance.GetUI<PopupConfirmPlay>();
+        Game.StackSM.Show<PopupConfirmPlay>(popupConfirmPlay, true);        
     }
 }
 

@@ -46,7 +46,7 @@ public class PopupPromotion : Game.DotweenPopup
         {
             var json = www.text;
             Debug.Log("Long" + www.text);
-            randomeGame(json);
+            randomGame(json);
         }
         else
         {
@@ -73,25 +73,25 @@ public class PopupPromotion : Game.DotweenPopup
         var list = load.Data;
         if (list != null)
         {
-            removeSubtraction(ref list);
+            removeExcluded(ref list);
             return list;
         }
         return null;
     }
 
-    void removeSubtraction(ref List<GamePromo> list)
+    void removeExcluded(ref List<GamePromo> list)
     {
-        var legnth = list.Count;
+        var length = list.Count;
         // Walks backwards so RemoveAt does not skip the item after each removal.
-        for (int i = legnth - 1; i >= 0; i--)
+        for (int i = length - 1; i >= 0; i--)
         {
             var game = list[i];
             // Drops the running game itself, entries with an empty iOS id and entries not
             // available on Android.
-            bool isSame = game.android_id.Equals(Application.identifier) ||
+            bool isExcluded = game.android_id.Equals(Application.identifier) ||
                 game.ios_id.Equals(string.Empty);
-            isSame = isSame || !game.IsAndroidAvailable();
-            if (isSame)
+            isExcluded = isExcluded || !game.IsAndroidAvailable();
+            if (isExcluded)
             {
                 list.RemoveAt(i);
                 continue;
@@ -99,7 +99,7 @@ public class PopupPromotion : Game.DotweenPopup
         }
     }
 
-    void randomeGame(string json)
+    void randomGame(string json)
     {
         List<GamePromo> listGame = parseJson(json);
         if (listGame != null && listGame.Count > 0)

@@ -29,7 +29,7 @@ public class TSingleton<T> : MonoBehaviour where T : Object {
 
     public virtual void Awake ()
 	{
-		#region swigleton
+		#region Singleton
 		// The static type setting is overwritten by whichever instance wakes last, duplicates
 		// included.
 		m_TypeRef = m_SingletonType;

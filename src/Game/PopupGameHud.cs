@@ -49,9 +49,9 @@ namespace Game
 
         public void Init()
         {
-            var LevelHandler = Singleton<SkinManager>.Instance.Levels;
+            var levelHandler = Singleton<SkinManager>.Instance.Levels;
             // CurrentLevel is zero-based, so the shown number is one higher.
-            LevelText = (LevelHandler.CurrentLevel + 1).ToString();
+            LevelText = (levelHandler.CurrentLevel + 1).ToString();
             m_LevelLoader = SingletonStatic<GameController>.Instance.LevelLoader;
 
             m_Players = SingletonStatic<GameController>.Instance.Players;

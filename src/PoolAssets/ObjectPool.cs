@@ -147,7 +147,7 @@ namespace PoolAssets
         /// </summary>
         public T GetScript<T>() where T : MonoBehaviour
         {
-            for (int i = 0, lant = Scripts.Length; i < lant; i++)
+            for (int i = 0, length = Scripts.Length; i < length; i++)
             {
                 T t = Scripts[i] as T;
                 if (t != null)
